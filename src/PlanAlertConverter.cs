@@ -6,6 +6,7 @@ using System.Xml;
 
 using MideVio.Neo.ModelData;
 using MideVio.Neo.SharedLibrary;
+using Common = MideVio.Neo.SharedLibrary.Common;
 
 namespace MideVio.Neo.ModelDataBuilderXML
 {
