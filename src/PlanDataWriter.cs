@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
+using System.Text;
 using MideVio.Neo.ModelData;
 using System.Xml;
 using System.IO;
+using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MideVio.Neo.SharedLibrary;
+using Common = MideVio.Neo.SharedLibrary.Common;
 
 namespace MideVio.Neo.ModelDataBuilderXML
 {
@@ -184,7 +188,103 @@ namespace MideVio.Neo.ModelDataBuilderXML
             }
         }
 
+        /// <summary>
+        /// Writes the signed file at SourceName: NEOSIGN, one block for each data array that was
+        /// set, the footer made by ConvertData, its length as four digits, and NEOSIGN. Status is
+        /// Failure, with the invalid blocks named, when any block's XML fails its schema.
+        /// </summary>
+        public void WriteData()
+        {
+            try
+            {
+                ArrayList footerData = new ArrayList();
+                ArrayList invalidBlocks = new ArrayList();
+
+                using (FileStream fstream = new FileStream(SourceName, FileMode.Create))
+                {
+                    WriteText(fstream, "NEOSIGN\r\n", Encoding.ASCII);
+
+                    if (scheduleData != null)
+                    {
+                        ScheduleConverter scheduleConverter = new ScheduleConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "PlannedSchedule", scheduleConverter.ConvertToXml(scheduleData), scheduleConverter.IsValidXml);
+                    }
+                    if (materialRequirementData != null)
+                    {
+                        MaterialRequirementConverter materialRequirementConverter = new MaterialRequirementConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "MaterialRequirements", materialRequirementConverter.ConvertToXml(materialRequirementData), materialRequirementConverter.IsValidXml);
+                    }
+                    if (stockForecastData != null)
+                    {
+                        StockForecastConverter stockForecastConverter = new StockForecastConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "StockForecasts", stockForecastConverter.ConvertToXml(stockForecastData), stockForecastConverter.IsValidXml);
+                    }
+                    if (planAlertData != null)
+                    {
+                        PlanAlertConverter planAlertConverter = new PlanAlertConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "PlanAlerts", planAlertConverter.ConvertToXml(planAlertData), planAlertConverter.IsValidXml);
+                    }
+                    if (planPerformanceData != null)
+                    {
+                        PerformanceMeasureConverter performanceMeasureConverter = new PerformanceMeasureConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "PerformanceMeasures", performanceMeasureConverter.ConvertToXml(planPerformanceData), performanceMeasureConverter.IsValidXml);
+                    }
+                    if (demandShipmentData != null)
+                    {
+                        DemandShipmentConverter demandShipmentConverter = new DemandShipmentConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "DemandShipments", demandShipmentConverter.ConvertToXml(demandShipmentData), demandShipmentConverter.IsValidXml);
+                    }
+                    if (dataIntegrityAlertData != null)
+                    {
+                        DataIntegrityAlertConverter dataIntegrityAlertConverter = new DataIntegrityAlertConverter(ProcessorContextInfo);
+                        WriteBlock(fstream, footerData, invalidBlocks, "DataIntegrityAlerts", dataIntegrityAlertConverter.ConvertToXml(dataIntegrityAlertData), dataIntegrityAlertConverter.IsValidXml);
+                    }
+
+                    string footer = ConvertData((DataBlockElement[])footerData.ToArray(typeof(DataBlockElement)));
+                    WriteText(fstream, footer + "\r\n" + footer.Length.ToString("0000") + "\r\nNEOSIGN", Encoding.ASCII);
+                }
+
+                if (invalidBlocks.Count == 0)
+                {
+                    status = ProcessCompletionType.Success;
+                    statusDescription = "";
+                }
+                else
+                {
+                    status = ProcessCompletionType.Failure;
+                    statusDescription = "Invalid XML in the blocks: " + String.Join(", ", (string[])invalidBlocks.ToArray(typeof(string)));
+                }
+            }
+            catch (Exception exp)
+            {
+                Common.WriteLog(ProcessorContextInfo, exp.ToString(), @"NeoRequestProcessorLog", 0, 0, Severity.Error, String.Empty, null);
+                throw;
+            }
+        }
+
         #endregion Interface implementation
+
+        /// <summary>
+        /// Writes one block's XML as windows-1254 bytes and adds its footer entry.
+        /// </summary>
+        private void WriteBlock(FileStream fstream, ArrayList footerData, ArrayList invalidBlocks, string blockName, string xml, bool isValidXml)
+        {
+            DataBlockElement block = new DataBlockElement();
+            block.BlockName = blockName;
+            block.StartPosition = (int)fstream.Position;
+            block.Length = WriteText(fstream, xml, Encoding.GetEncoding("windows-1254"));
+            footerData.Add(block);
+
+            if (!isValidXml)
+                invalidBlocks.Add(blockName);
+        }
+
+        private int WriteText(FileStream fstream, string text, Encoding encoding)
+        {
+            byte[] data = encoding.GetBytes(text);
+            fstream.Write(data, 0, data.Length);
+            return data.Length;
+        }
 
 		/// <summary>
 		///  Method to convert the DataBlock array into XML string, returns the XML

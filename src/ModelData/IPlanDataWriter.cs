@@ -19,5 +19,7 @@ namespace MideVio.Neo.ModelData
 		PlanPerformance[] PlanPerformanceData { set; }
 		DemandShipment[] DemandShipmentData { set; }
 		DataIntegrityAlert[] DataIntegrityAlertData { set; }
+
+		void WriteData();
 	}
 }
