@@ -19,8 +19,7 @@ namespace MideVio.Neo.ModelDataBuilderXML.Tests
 
 		public static ModelDataBuilder Open(string file)
 		{
-			ModelDataBuilder builder = new ModelDataBuilder();
-			builder.ProcessorContextInfo = new InstanceContextInfo();
+			ModelDataBuilder builder = Builder();
 			builder.DataSourceName = file;
 			builder.InitiateDataSource();
 			return builder;
