@@ -66,7 +66,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 						// whatever the thread culture.
 						xmlTextWriter.WriteAttributeString("Quantity", Common.RoundDoubleValue(shipment.Quantity).ToString(NumberFormatInfo.InvariantInfo));
 					
-						string shipDate = shipment.ShipmentDate.ToString("yyyy-MM-ddHH:mm:ss"); // japanese format because it has timestamp value in xml
+						string shipDate = shipment.ShipmentDate.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture); // japanese format because it has timestamp value in xml
 						// Index 10 is just past the date part, so "2005-05-2014:30:00" becomes
 						// "2005-05-20T14:30:00", the xs:dateTime shape.
 						shipDate = shipDate.Insert(10, "T");

@@ -178,10 +178,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
                         else
                             material.SupplyDetails[i].PurchasingCost = XmlConvert.ToDouble(allSupplierNodes[i].Attributes["PurchasingCost"].Value);
 
-                        // ProductionTime is read by position, not from the SupInfo node. The
-                        // material's first child must be the Suppliers element, and its i-th child
-                        // must be the i-th SupInfo. The attribute is required.
-                        material.SupplyDetails[i].ProductionTime = XmlConvert.ToInt32(node.ChildNodes[0].ChildNodes[i].Attributes["ProductionTime"].Value);
+                        // ProductionTime is required.
+                        material.SupplyDetails[i].ProductionTime = XmlConvert.ToInt32(allSupplierNodes[i].Attributes["ProductionTime"].Value);
 
                         // PeekInterval is stored as TimeScale, with 0 when absent.
                         if (allSupplierNodes[i].Attributes.GetNamedItem("PeekInterval") == null)

@@ -72,7 +72,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 							// DateTime.MinValue marks an unset date, and then the attribute is
 							// omitted. Inserting "T" at index 10 turns "2005-05-2014:30:00" into
 							// "2005-05-20T14:30:00".
-							string reqDate = materialRequirement.RequiredDate.ToString("yyyy-MM-ddHH:mm:ss");// japanese format because it has timestamp value in xml
+							string reqDate = materialRequirement.RequiredDate.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);// japanese format because it has timestamp value in xml
 							reqDate = reqDate.Insert(10, "T");
 							xmlTextWriter.WriteAttributeString("ReqDate", reqDate);
 						}
@@ -80,7 +80,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 						if (!materialRequirement.RequiredOrderDate.Equals(DateTime.MinValue))
 						{
 							// Same unset rule and format as ReqDate.
-							string reqOrderDate = materialRequirement.RequiredOrderDate.ToString("yyyy-MM-ddHH:mm:ss");// japanese format because it has timestamp value in xml
+							string reqOrderDate = materialRequirement.RequiredOrderDate.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);// japanese format because it has timestamp value in xml
 							reqOrderDate = reqOrderDate .Insert(10, "T");
 							xmlTextWriter.WriteAttributeString("ReqOrderDate", reqOrderDate);
 						}
@@ -89,7 +89,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 						if (!materialRequirement.RequiredSupplierShipmentDate.Equals(DateTime.MinValue))
 						{
 							// Same unset rule and format as ReqDate.
-							string reqSupplierShipDate = materialRequirement.RequiredSupplierShipmentDate.ToString("yyyy-MM-ddHH:mm:ss");// japanese format because it has timestamp value in xml
+							string reqSupplierShipDate = materialRequirement.RequiredSupplierShipmentDate.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);// japanese format because it has timestamp value in xml
 							reqSupplierShipDate = reqSupplierShipDate.Insert(10, "T");
 							xmlTextWriter.WriteAttributeString("ReqSupplierShipDate", reqSupplierShipDate);
 						}
@@ -97,7 +97,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 						// Null SupplierId or PurchaseOrderId omits the attribute. Attribute names
 						// here use the "ID" spelling and must match the schema.
 						if (materialRequirement.SupplierId != null)
-							xmlTextWriter.WriteAttributeString("SupplierId", materialRequirement.SupplierId);
+							xmlTextWriter.WriteAttributeString("SupplierID", materialRequirement.SupplierId);
 
 						if (materialRequirement.PurchaseOrderId != null)
 							xmlTextWriter.WriteAttributeString("PurchaseOrderID", materialRequirement.PurchaseOrderId.ToString());

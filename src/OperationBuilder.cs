@@ -40,7 +40,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 				addedOperation.ProductId = operationNode.Attributes[@"ProductID"].Value; 
 				addedOperation.BaseQty = XmlConvert.ToDouble(operationNode.Attributes[@"BaseQty"].Value); 
 				addedOperation.WorkstationId = operationNode.Attributes[@"WorkstationID"].Value; 
-				addedOperation.Duration = Convert.ToDouble(operationNode.Attributes[@"OpDuration"].Value);
+				addedOperation.Duration = XmlConvert.ToDouble(operationNode.Attributes[@"OpDuration"].Value);
 				addedOperation.SetupGroupId = operationNode.Attributes[@"SetupGroupID"].Value;
 				addedOperation.HRCount = Convert.ToInt32(operationNode.Attributes[@"HRCnt"].Value);
 				addedOperation.IsOutsourceProduction = Convert.ToBoolean(operationNode.Attributes[@"IsOutsource"].Value); 

@@ -89,7 +89,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 							xmlTextWriter.WriteAttributeString("SourceId", erData.SourceId.ToString());
 
 						// Japanese Date Format. Yil-Ay-Gun
-						string violTime = erData.ViolationTime.ToString("yyyy-MM-ddHH:mm:ss"); // japanese format because it has timestamp value in xml
+						string violTime = erData.ViolationTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture); // japanese format because it has timestamp value in xml
 						// Index 10 is just past the date part, so "2005-05-2014:30:00" becomes
 						// "2005-05-20T14:30:00".
 						violTime = violTime.Insert(10,"T");

@@ -87,22 +87,22 @@ namespace MideVio.Neo.ModelDataBuilderXML
                         // thread culture is.
                         xmlWriter.WriteAttributeString("Quantity", MideVio.Neo.SharedLibrary.Common.RoundDoubleValue(oneSchedule.Quantity).ToString(NumberFormatInfo.InvariantInfo));
 
-                        string time = oneSchedule.SetupStartTime.ToString("yyyy-MM-ddHH:mm:ss");
+                        string time = oneSchedule.SetupStartTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 						// The format runs date and time together. Inserting T at index 10, just
 						// after the ten-character date, gives ISO form, e.g. 2005-05-2014:30:00
 						// becomes 2005-05-20T14:30:00.
 						time = time.Insert(10,"T");
 						xmlWriter.WriteAttributeString("SetupStartTime", time);
 
-						time = oneSchedule.SetupEndTime.ToString("yyyy-MM-ddHH:mm:ss");
+						time = oneSchedule.SetupEndTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 						time = time.Insert(10,"T");
 						xmlWriter.WriteAttributeString("SetupEndTime", time);
 
-						time = oneSchedule.OperationStartTime.ToString("yyyy-MM-ddHH:mm:ss");
+						time = oneSchedule.OperationStartTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 						time = time.Insert(10,"T");
 						xmlWriter.WriteAttributeString("OpStartTime", time);
 
-						time = oneSchedule.OperationEndTime.ToString("yyyy-MM-ddHH:mm:ss");
+						time = oneSchedule.OperationEndTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 						time = time.Insert(10,"T");
 						xmlWriter.WriteAttributeString("OpEndTime", time);
 
@@ -155,23 +155,23 @@ namespace MideVio.Neo.ModelDataBuilderXML
                                 // operation times below are always written.
                                 if(!oneSchedule.Sections[secIndex].SetupStartTime.Equals(DateTime.MinValue))
                                 {
-                                    time = oneSchedule.Sections[secIndex].SetupStartTime.ToString("yyyy-MM-ddHH:mm:ss");
+                                    time = oneSchedule.Sections[secIndex].SetupStartTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 								    time = time.Insert(10,"T");
 									xmlWriter.WriteAttributeString("SetupStartTime", time);
                                 }
 
                                 if(!oneSchedule.Sections[secIndex].SetupEndTime.Equals(DateTime.MinValue))
                                 {
-                                    time = oneSchedule.Sections[secIndex].SetupEndTime.ToString("yyyy-MM-ddHH:mm:ss");
+                                    time = oneSchedule.Sections[secIndex].SetupEndTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 								    time = time.Insert(10,"T");
 									xmlWriter.WriteAttributeString("SetupEndTime", time);
                                 }
 
-                                time = oneSchedule.Sections[secIndex].OperationStartTime.ToString("yyyy-MM-ddHH:mm:ss");
+                                time = oneSchedule.Sections[secIndex].OperationStartTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
                                 time = time.Insert(10,"T");
                                 xmlWriter.WriteAttributeString("OpStartTime", time);
 
-                                time = oneSchedule.Sections[secIndex].OperationEndTime.ToString("yyyy-MM-ddHH:mm:ss");
+                                time = oneSchedule.Sections[secIndex].OperationEndTime.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
                                 time = time.Insert(10,"T");
                                 xmlWriter.WriteAttributeString("OpEndTime", time);
 

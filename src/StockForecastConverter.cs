@@ -78,7 +78,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
                     // F2 with invariant info always gives two decimals and a '.' separator, e.g.
                     // 100 becomes 100.00.
                     xmlWriter.WriteAttributeString("Quantity", MideVio.Neo.SharedLibrary.Common.RoundDoubleValue(oneStockForecast.ForecastedQuantity).ToString("F2",NumberFormatInfo.InvariantInfo));
-					string dt = oneStockForecast.ForecastedDate.ToString("yyyy-MM-ddHH:mm:ss");
+					string dt = oneStockForecast.ForecastedDate.ToString("yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
 					// Inserting T after the ten-character date gives the form yyyy-MM-ddTHH:mm:ss.
 					dt = dt.Insert(10,"T");
 					xmlWriter.WriteAttributeString("ForecastDate", dt);

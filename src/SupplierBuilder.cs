@@ -51,7 +51,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 				supplier.CalendarId = ((XmlNode)supplierNode.Attributes["OffTimeCalendarId"]).Value;
 
 				XmlNodeList loadPeriodList = ((XmlElement)supplierNode).GetElementsByTagName("LoadPeriod");
-				if (loadPeriodList != null) 
+				if (loadPeriodList.Count > 0) 
 				{
 					supplier.DefaultLoadPeriod = new LoadPeriod();
 					// Only the first LoadPeriod is used. "D", "W" and "M" map to daily, weekly and

@@ -96,6 +96,26 @@ namespace MideVio.Neo.ModelDataBuilderXML.Tests
 		}
 
 		[Fact]
+		public void CreateOperations_ReadsAFractionalDurationInTurkish()
+		{
+			Hashtable operations = null;
+			Host.InCulture("tr-TR", () => operations = builder.CreateOperations(Host.Xml("<Operations>" + Operation("A", 0).Replace("OpDuration=\"5\"", "OpDuration=\"1.5\"") + "</Operations>")));
+
+			Assert.Equal(1.5, ((Operation)((SortedList)operations["A"])[0]).Duration);
+		}
+
+		[Fact]
+		public void CreateMaterials_ReadsProductionTimeFromEachSupInfo()
+		{
+			Hashtable suppliers = builder.CreateSuppliers(Host.Xml("<Suppliers><Supplier SupplierId=\"B\" OffTimeCalendarId=\"C\" /></Suppliers>"));
+			Assert.Null(((Supplier)suppliers["B"]).DefaultLoadPeriod);
+
+			Material material = (Material)builder.CreateMaterials(Host.Xml("<Materials><Material MaterialID=\"M\" CurrentStock=\"1\" IsTraceable=\"false\" IsIntQty=\"false\" PlanningType=\"PBased\"><!-- suppliers --><Suppliers PurchasingType=\"P\"><SupInfo SupplierId=\"A\" ProductionTime=\"4\" /><!-- second --><SupInfo SupplierId=\"B\" ProductionTime=\"7\" /></Suppliers></Material></Materials>"), suppliers)["M"];
+			Assert.Equal(new[] { 4, 7 }, material.SupplyDetails.Select(detail => detail.ProductionTime));
+			Assert.Null(material.SupplyDetails[1].LoadPeriod);
+		}
+
+		[Fact]
 		public void RepeatedIds_Throw()
 		{
 			Assert.Throws<ArgumentException>(() => builder.CreateCustomers(Host.Xml("<Customers><Customer CustomerID=\"C\" IsTraceable=\"1\" OrderFFRule=\"All\" Priority=\"Critical\" /><Customer CustomerID=\"C\" IsTraceable=\"1\" OrderFFRule=\"All\" Priority=\"Critical\" /></Customers>")));

@@ -36,6 +36,11 @@ namespace MideVio.Neo.ModelDataBuilderXML.Tests
 			Assert.Contains("<Section Qty=\"2\" SetupStartTime=\"2026-12-14T08:00:00\" SetupEndTime=\"2026-12-14T08:00:00\" OpStartTime=\"2026-12-14T08:00:00\" OpEndTime=\"2026-12-14T08:00:00\" CustomerId=\"C1\" CustomerOrderId=\"O1\" WORouteId=\"R2\" />", xml);
 			Assert.Contains("MaterialId=\"MAT2\" OpId=\"OP2\"", xml);
 			Assert.Contains("WorkOrderID=\"WO2\" />", xml);
+
+			// The Thai culture counts years in the Buddhist era.
+			Host.InCulture("th-TH", () => xml = converter.ConvertToXml(schedules));
+			Assert.Contains("SetupStartTime=\"2026-12-14T08:00:00\"", xml);
+			Assert.Contains("<Section Qty=\"1\" OpStartTime=\"2026-12-14T08:00:00\"", xml);
 		}
 
 		[Fact]
@@ -50,7 +55,7 @@ namespace MideVio.Neo.ModelDataBuilderXML.Tests
 			Host.InCulture("tr-TR", () => xml = converter.ConvertToXml(requirements));
 
 			Assert.True(converter.IsValidXml);
-			Assert.Contains("<MaterialReq MaterialId=\"MAT1\" Quantity=\"10.5\" ReqDate=\"2026-12-14T08:00:00\" ReqOrderDate=\"2026-12-12T08:00:00\" ReqSupplierShipDate=\"2026-12-13T08:00:00\" SupplierId=\"S1\" PurchaseOrderID=\"PO1\" CustomerID=\"\" CustomerOrderID=\"O1\" />", xml);
+			Assert.Contains("<MaterialReq MaterialId=\"MAT1\" Quantity=\"10.5\" ReqDate=\"2026-12-14T08:00:00\" ReqOrderDate=\"2026-12-12T08:00:00\" ReqSupplierShipDate=\"2026-12-13T08:00:00\" SupplierID=\"S1\" PurchaseOrderID=\"PO1\" CustomerID=\"\" CustomerOrderID=\"O1\" />", xml);
 			Assert.Contains("<MaterialReq MaterialId=\"MAT2\" Quantity=\"3\" CustomerID=\"C2\" />", xml);
 		}
 
