@@ -100,7 +100,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 
 				firmaCustomer.CustomerId = firmaCode;
 
-				int priorityVal = (int) ProcessorConfigurationView.GetProcessorSettings().CompanyInfo.Priority;
+				int priorityVal = ProcessorConfigurationView.GetProcessorSettings().CompanyInfo.Priority;
 
 				// Casting an int to an enum never fails by itself, so an undefined configured
 				// number would be stored as-is without this check.
@@ -108,7 +108,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					throw new ApplicationException(StringResources.NeoModelDataBuilderXML_ModelDataBuilder_InvalidConfigData(@"CompanyPriority"));				
 				firmaCustomer.Priority = (PriorityType) priorityVal;
 
-				int OrderFulfillmentRuleVal = (int) ProcessorConfigurationView.GetProcessorSettings().CompanyInfo.OrderFulfillmentRule;
+				int OrderFulfillmentRuleVal = ProcessorConfigurationView.GetProcessorSettings().CompanyInfo.OrderFulfillmentRule;
 
 				if(!Enum.IsDefined(typeof(OrderFulfillmentRuleType), OrderFulfillmentRuleVal))
 					throw new ApplicationException(StringResources.NeoModelDataBuilderXML_ModelDataBuilder_InvalidConfigData(@"CompanyOrderFulfillmentRule"));
@@ -331,7 +331,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 			{
 				DataBlockElement block = ModelData.Common.FindElement(dataBlockElements, blockName);
 
-				fstream.Seek((long)block.StartPosition, SeekOrigin.Begin);
+				fstream.Seek(block.StartPosition, SeekOrigin.Begin);
 
 				byte[] data = new byte[block.Length];
 

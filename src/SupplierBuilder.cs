@@ -47,8 +47,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
 
 				// A missing attribute yields null from the indexer, so .Value throws
 				// NullReferenceException; SupplierId and OffTimeCalendarId are required.
-				supplier.SupplierId = ((XmlNode)supplierNode.Attributes["SupplierId"]).Value;
-				supplier.CalendarId = ((XmlNode)supplierNode.Attributes["OffTimeCalendarId"]).Value;
+				supplier.SupplierId = supplierNode.Attributes["SupplierId"].Value;
+				supplier.CalendarId = supplierNode.Attributes["OffTimeCalendarId"].Value;
 
 				XmlNodeList loadPeriodList = ((XmlElement)supplierNode).GetElementsByTagName("LoadPeriod");
 				if (loadPeriodList.Count > 0) 
@@ -56,7 +56,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					supplier.DefaultLoadPeriod = new LoadPeriod();
 					// Only the first LoadPeriod is used. "D", "W" and "M" map to daily, weekly and
 					// monthly; any other code falls back to AbsoluteMinutes.
-					string periodType = ((XmlNode)loadPeriodList.Item(0).Attributes["Type"]).Value;
+					string periodType = loadPeriodList.Item(0).Attributes["Type"].Value;
 					if (periodType.Equals("D"))
 						supplier.DefaultLoadPeriod.Type = PeriodType.DailyPeriod;
 					else if (periodType.Equals("W"))

@@ -45,20 +45,20 @@ namespace MideVio.Neo.ModelDataBuilderXML
 			foreach (XmlNode wsNode in wsList)
 			{	
 				Workstation ws = new Workstation();				
-				ws.WorkstationId = ((XmlNode)wsNode.Attributes["WsID"]).Value;
+				ws.WorkstationId = wsNode.Attributes["WsID"].Value;
 				// XmlConvert takes XML Schema lexical forms, so "true", "false", "1" and "0" are
 				// accepted. WsID, IsLimited and TimeScale are required; a missing one throws
 				// NullReferenceException.
-				ws.IsLimitedCapacity = XmlConvert.ToBoolean(((XmlNode)wsNode.Attributes["IsLimited"]).Value);
-				ws.TimeScale		 = XmlConvert.ToInt32(((XmlNode)wsNode.Attributes["TimeScale"]).Value);
+				ws.IsLimitedCapacity = XmlConvert.ToBoolean(wsNode.Attributes["IsLimited"].Value);
+				ws.TimeScale		 = XmlConvert.ToInt32(wsNode.Attributes["TimeScale"].Value);
 
 				// An absent OpFormula means ProportionalToQty. An unrecognised value leaves
 				// OperationFormula unassigned here.
-				if(((XmlNode)wsNode.Attributes["OpFormula"])==null)
+				if(wsNode.Attributes["OpFormula"]==null)
 					ws.OperationFormula = OperationFormulaType.ProportionalToQty;
 				else
 				{
-					string opFormulaType = ((XmlNode)wsNode.Attributes["OpFormula"]).Value;
+					string opFormulaType = wsNode.Attributes["OpFormula"].Value;
 					if(opFormulaType.Equals("ProportionalToQty"))
 						ws.OperationFormula = OperationFormulaType.ProportionalToQty;
 					else if(opFormulaType.Equals("FixedDuration"))
@@ -67,10 +67,10 @@ namespace MideVio.Neo.ModelDataBuilderXML
 
 
 				// An absent IsScheduled means the workstation is included in the schedule.
-				if(((XmlNode)wsNode.Attributes["IsScheduled"])==null)
+				if(wsNode.Attributes["IsScheduled"]==null)
 					ws.IsIncludedInSchedule = true;
 				else
-					ws.IsIncludedInSchedule = XmlConvert.ToBoolean(((XmlNode)wsNode.Attributes["IsScheduled"]).Value);
+					ws.IsIncludedInSchedule = XmlConvert.ToBoolean(wsNode.Attributes["IsScheduled"].Value);
                 
 				
 				// Machine elements anywhere inside this WorkStation are collected, keeping
@@ -91,8 +91,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					machineNode = machineList[j];
 					machine = new Machine();
 
-					machine.MachineId = ((XmlNode)machineNode.Attributes["MachineId"]).Value;
-					machine.CurrentSetupGroupId = (((XmlNode)machineNode.Attributes["CurSetupGrID"]) != null) ? ((XmlNode)machineNode.Attributes["CurSetupGrID"]).Value : defaultSGId;
+					machine.MachineId = machineNode.Attributes["MachineId"].Value;
+					machine.CurrentSetupGroupId = (machineNode.Attributes["CurSetupGrID"] != null) ? machineNode.Attributes["CurSetupGrID"].Value : defaultSGId;
 
 					// Capacities keep document order. Cnt and SwitchTime are required integers.
 					capacityList = ((XmlElement)machineNode).GetElementsByTagName("Capacity");
@@ -102,8 +102,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					{
 						capacity = new Capacity();
 
-						capacity.CapacityCount = XmlConvert.ToInt32(((XmlNode)capacityList[k].Attributes["Cnt"]).Value);
-						capacity.SwitchTime    = XmlConvert.ToInt32(((XmlNode)capacityList[k].Attributes["SwitchTime"]).Value);
+						capacity.CapacityCount = XmlConvert.ToInt32(capacityList[k].Attributes["Cnt"].Value);
+						capacity.SwitchTime    = XmlConvert.ToInt32(capacityList[k].Attributes["SwitchTime"].Value);
 
 						machine.Capacities[k] = capacity;
 					}
@@ -130,9 +130,9 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					tranTimeNode = transitionTimeList[j];
 					tranTime = new SetupGroupMatrixEntry();
 
-					tranTime.SetupGroupIdBefore		= ((XmlNode)tranTimeNode.Attributes["SGIDBefore"]).Value;
-					tranTime.SetupGroupIdAfter		= ((XmlNode)tranTimeNode.Attributes["SGIDAfter"]).Value;
-					tranTime.TransitionDuration		= XmlConvert.ToInt32(((XmlNode)tranTimeNode.Attributes["TransTime"]).Value);
+					tranTime.SetupGroupIdBefore		= tranTimeNode.Attributes["SGIDBefore"].Value;
+					tranTime.SetupGroupIdAfter		= tranTimeNode.Attributes["SGIDAfter"].Value;
+					tranTime.TransitionDuration		= XmlConvert.ToInt32(tranTimeNode.Attributes["TransTime"].Value);
 
 					ws.SetupGroupMatrixEntries[j] = tranTime;
 				}
@@ -144,7 +144,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
 				ws.ShiftCalendar = new Hashtable(shiftList.Count);
 				for (j = 0; j < shiftList.Count; j++)
 				{					
-					int startTime = XmlConvert.ToInt32(((XmlNode) shiftList[j].Attributes["StartTime"]).Value);
+					int startTime = XmlConvert.ToInt32(shiftList[j].Attributes["StartTime"].Value);
 
 					XmlNodeList shifts = ((XmlElement)shiftList[j]).GetElementsByTagName("Shift");
 					WorkstationShift[] wsShifts = new WorkstationShift[shifts.Count];
@@ -152,14 +152,14 @@ namespace MideVio.Neo.ModelDataBuilderXML
 					for (int k = 0; k < shifts.Count; k++)
 					{
 						wsShifts[k] = new WorkstationShift();
-						wsShifts[k].ShiftId = ((XmlNode) shifts[k].Attributes["ShiftId"]).Value;
+						wsShifts[k].ShiftId = shifts[k].Attributes["ShiftId"].Value;
 						
 						// A missing Efficiency means a rate of 1. Otherwise XmlConvert parses it,
 						// so the decimal separator is always a period.
-						if(((XmlNode) shifts[k].Attributes["Efficiency"])==null)
+						if(shifts[k].Attributes["Efficiency"]==null)
 							wsShifts[k].EfficiencyRate = 1;
 						else
-							wsShifts[k].EfficiencyRate = XmlConvert.ToDouble(((XmlNode) shifts[k].Attributes["Efficiency"]).Value);
+							wsShifts[k].EfficiencyRate = XmlConvert.ToDouble(shifts[k].Attributes["Efficiency"].Value);
 					}
 				
 					ws.ShiftCalendar.Add(startTime, wsShifts);
