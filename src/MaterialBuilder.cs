@@ -46,7 +46,7 @@ namespace MideVio.Neo.ModelDataBuilderXML
             XmlNodeList allSupplierNodes, allExpectedPurchaseNodes;
             int i, j, k;
             string tmpPriority;
-            int toBeConsumedCnt;
+            int childNodeCount;
             XmlNode tmpLoadPeriod;
             foreach (XmlNode node in allMaterialNodes)
             {
@@ -207,8 +207,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
 
                         // Any child node of SupInfo counts here, and the first one is taken as the
                         // load period.
-                        toBeConsumedCnt = allSupplierNodes[i].ChildNodes.Count;
-                        if (toBeConsumedCnt > 0)
+                        childNodeCount = allSupplierNodes[i].ChildNodes.Count;
+                        if (childNodeCount > 0)
                         {
                             material.SupplyDetails[i].LoadPeriod = new LoadPeriod();
                             tmpLoadPeriod = allSupplierNodes[i].ChildNodes[0];
@@ -230,9 +230,9 @@ namespace MideVio.Neo.ModelDataBuilderXML
 
                             // Each child of the load period must hold integer text. Children with
                             // text 2 and 4 give Periods {2, 4}.
-                            toBeConsumedCnt = tmpLoadPeriod.ChildNodes.Count;
-                            material.SupplyDetails[i].LoadPeriod.Periods = new int[toBeConsumedCnt];
-                            for (j = 0; j < toBeConsumedCnt; j++)
+                            childNodeCount = tmpLoadPeriod.ChildNodes.Count;
+                            material.SupplyDetails[i].LoadPeriod.Periods = new int[childNodeCount];
+                            for (j = 0; j < childNodeCount; j++)
                                 material.SupplyDetails[i].LoadPeriod.Periods[j] = XmlConvert.ToInt32(tmpLoadPeriod.ChildNodes[j].FirstChild.Value);
                         }
                         else

@@ -193,8 +193,8 @@ namespace MideVio.Neo.ModelDataBuilderXML
 			Common.IsMethodParameterNull(@"ModelDataBuilder.CreateRoutes()", @"data", data);
 			Common.IsMethodParameterCorrectType(@"ModelDataBuilder.CreateRoutes()", @"data", data, typeof(Stream));
 
-			RouteBuilder haBuilder = new RouteBuilder();
-			return haBuilder.CreateRoutes((Stream)data);
+			RouteBuilder routeBuilder = new RouteBuilder();
+			return routeBuilder.CreateRoutes((Stream)data);
 		}
 		
 		public Hashtable CreateShifts(object data)
